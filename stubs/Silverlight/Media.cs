@@ -3,19 +3,19 @@ namespace System.Windows.Media
 {
     public struct Color
     {
-        public byte A;
-        public byte R;
-        public byte G;
-        public byte B;
+        private byte a;
+        private byte r;
+        private byte g;
+        private byte b;
 
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
-            return new Color { A = a, R = r, G = g, B = b };
+            return new Color { a = a, r = r, g = g, b = b };
         }
 
         public override string ToString()
         {
-            return $"#{A:X2}{R:X2}{G:X2}{B:X2}";
+            return $"#{a:X2}{r:X2}{g:X2}{b:X2}";
         }
     }
 

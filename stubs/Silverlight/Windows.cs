@@ -15,14 +15,13 @@ namespace System.Windows
         {
             Left = left;
             Top = top;
-            Right = right;
-            Bottom = bottom;
         }
 
-        public double Left { get; set; }
-        public double Top { get; set; }
-        public double Right { get; set; }
-        public double Bottom { get; set; }
+        /// <summary>
+        /// Only left and top place an element here; the host shows no size.
+        /// </summary>
+        public double Left { get; }
+        public double Top { get; }
     }
 
     public class RoutedEventArgs : EventArgs
