@@ -46,7 +46,6 @@ namespace Stubs
         /// </summary>
         public void Befehl(string zeile)
         {
-            DispatcherTimer.Uhr.Aktuell = uhr;
             string[] teile = zeile.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             if (teile.Length == 2 && teile[0] == "click")
             {
