@@ -246,8 +246,8 @@ namespace Visu2
                         lbGewicht.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     kartonDSPosY += 10;
-                    KartonDraufsicht.Margin = new Thickness((double)kartonDSPosX, (double)kartonDSPosY, 0, 0);
-                    KartonSeitenansicht.Margin = new Thickness((double)kartonDSPosX, 550, 0, 0);
+                    KartonDraufsicht.Margin = new Thickness(kartonDSPosX, kartonDSPosY, 0, 0);
+                    KartonSeitenansicht.Margin = new Thickness(kartonDSPosX, 550, 0, 0);
                     if (Hubtisch.Visibility == System.Windows.Visibility.Collapsed)
                     {
                         Hubtisch.Visibility = System.Windows.Visibility.Visible;
@@ -263,7 +263,7 @@ namespace Visu2
                     // On the second conveyor the top view runs along a fixed Y of 320, the lift's
                     // height.
                     KartonDraufsicht.Margin = new Thickness(kartonDSPosX, 320, 0, 0);
-                    KartonSeitenansicht.Margin = new Thickness((double)kartonDSPosX, 550, 0, 0);
+                    KartonSeitenansicht.Margin = new Thickness(kartonDSPosX, 550, 0, 0);
                     if (Hubtisch.Visibility == System.Windows.Visibility.Visible)
                     {
                         Hubtisch.Visibility = System.Windows.Visibility.Collapsed;
@@ -276,7 +276,7 @@ namespace Visu2
                         KartonDraufsicht.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     kartonDSPosX += 10;
-                    KartonSeitenansicht.Margin = new Thickness((double)kartonDSPosX, 550, 0, 0);
+                    KartonSeitenansicht.Margin = new Thickness(kartonDSPosX, 550, 0, 0);
                 }
                 
                 // While filling, the fill-speed and target buttons are disabled, so menge and
@@ -339,7 +339,7 @@ namespace Visu2
                 if (abTransEin)
                 {
                     kartonDSPosX += 10;
-                    KartonSeitenansicht.Margin = new Thickness((double)kartonDSPosX, 550, 0, 0);
+                    KartonSeitenansicht.Margin = new Thickness(kartonDSPosX, 550, 0, 0);
                     if (KartonDraufsicht.Visibility == System.Windows.Visibility.Collapsed)
                     {
                         KartonDraufsicht.Visibility = System.Windows.Visibility.Visible;
